@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using ScenseBase;
-using CYNENORWallForms;
 using CXML_XMLHelper;
 
 namespace SymeVex

@@ -139,7 +139,7 @@ namespace SymeVex
             : base(sc, name)
         {
             ClassName = "Window";
-            settype(Object_Type.WINDOW);
+            settype(Object_Type.OBJTYPE_WINDOW);
         }
 
         /// <summary>
@@ -552,7 +552,7 @@ namespace SymeVex
             double lengths = CalTool.GetLineLength(p, m_start);
             if (lengths <= 120)
             {
-                hit.m_hitstate = HIT_STATE.POINT;
+                hit.m_hitstate = HIT_STATE.SINGLE_POINT_HIT;
                 hit.m_hitobject = this;
                 hit.m_hitpoint = m_start;
                 m_scene.m_HItInfo_YYF = hit;
@@ -562,7 +562,7 @@ namespace SymeVex
 
             if (lengthe <= 120)
             {
-                hit.m_hitstate = HIT_STATE.POINT;
+                hit.m_hitstate = HIT_STATE.SINGLE_POINT_HIT;
                 hit.m_hitobject = this;
                 hit.m_hitpoint = m_end;
                 m_scene.m_HItInfo_YYF = hit;
@@ -575,7 +575,7 @@ namespace SymeVex
             // Body picking tests the pts polygon, so pts must be current.
             if (rgn.IsVisible(p))
             {
-                hit.m_hitstate = HIT_STATE.OBJECT;
+                hit.m_hitstate = HIT_STATE.LINE_HIT;
                 hit.m_hitobject = this;
             }
             return hit;

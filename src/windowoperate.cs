@@ -506,6 +506,8 @@ namespace SymeVex
 					Wall w = (Wall)(close);
 					dwgmove(w, cur);
 					m_cur.setWall(w);
+					m_scene.AddTempObject(m_leftdim);
+					m_scene.AddTempObject(m_rightdim);
 					// Hold points are the window's four corners, plus a 300-unit guide drawn
 					// perpendicular to the window from its centre.
 					m_scene.HoldPoint = new List<PointF>();
@@ -983,9 +985,11 @@ namespace SymeVex
 			}
 
 
-			// Each new window starts with fresh left and right dimension lines.
+			// Each new window starts with fresh left and right dimension lines, and with no width
+			// kept from an earlier window that was shrunk to fit a short wall.
 			m_leftdim = Newdim();
 			m_rightdim = Newdim();
+			m_tempwidth = 0;
 
 			return window;
 		}
