@@ -1,0 +1,71 @@
+// The start: a short example that does the CAD host's part for the window tool and no more: the
+// plan window with a room of walls, the palette, the mouse and keys passed to the current operator.
+using System;
+using System.Drawing;
+using System.IO;
+using System.Windows.Forms;
+using CYNENORWall;
+using ScenseBase;
+using SymeVex;
+
+namespace Example
+{
+    internal static class Program
+    {
+        [STAThread]
+        private static void Main()
+        {
+            Application.Run(new PlanForm());
+        }
+    }
+
+    internal class PlanForm : Form
+    {
+        private readonly Scene m_scene;
+        private readonly FlowLayoutPanel m_tools = new FlowLayoutPanel { Dock = DockStyle.Top, AutoSize = true };
+
+        public PlanForm()
+        {
+            Text = "窗 - example";
+            ClientSize = new Size(1250, 820);
+            KeyPreview = true;
+            Panel plan = new Panel { Dock = DockStyle.Fill, BackColor = Color.White };
+            m_scene = new Scene(plan);
+            m_scene.loadoperates(typeof(WINDOW).Assembly);
+
+            // A room of four walls, 6000 by 4000, 240 thick.
+            PointH[] corners = { new PointH(0, 0), new PointH(6000, 0), new PointH(6000, 4000), new PointH(0, 4000) };
+            for (int i = 0; i < 4; i++)
+            {
+                m_scene.getcurhouse().addObject(new Wall(m_scene, corners[i], corners[(i + 1) % 4], 240));
+            }
+
+            foreach (string file in Directory.GetFiles(Path.Combine(m_scene.getAppPath(), "product", "dwg"), "*.xml"))
+            {
+                string name = Path.GetFileNameWithoutExtension(file);
+                AddButton(name, () => m_scene.pickfrompalette("windowoperate", name));
+            }
+
+            m_scene.m_elebar.Dock = DockStyle.Right;
+            m_scene.m_elebar.Width = 260;
+            m_scene.m_elebar.Visible = false;
+            Controls.Add(plan);
+            Controls.Add(m_scene.m_elebar);
+            Controls.Add(m_tools);
+            KeyDown += (s, e) =>
+            {
+                if (e.KeyCode == Keys.Delete && !(ActiveControl is TextBoxBase) && !(ActiveControl is PropertyGrid))
+                {
+                    m_scene.keydown(e.KeyCode);
+                }
+            };
+        }
+
+        private void AddButton(string text, Action click)
+        {
+            Button button = new Button { Text = text, AutoSize = true };
+            button.Click += (s, e) => click();
+            m_tools.Controls.Add(button);
+        }
+    }
+}
