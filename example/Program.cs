@@ -46,6 +46,10 @@ namespace Example
                 AddButton(name, () => m_scene.pickfrompalette("windowoperate", name));
             }
 
+            CheckBox inner = new CheckBox { Text = "inner faces", AutoSize = true };
+            inner.CheckedChanged += (s, e) => m_scene.m_WallDrawType = inner.Checked ? 1 : 0;
+            m_tools.Controls.Add(inner);
+
             m_scene.m_elebar.Dock = DockStyle.Right;
             m_scene.m_elebar.Width = 260;
             m_scene.m_elebar.Visible = false;

@@ -910,8 +910,9 @@ namespace SymeVex
 					}
 
 					len += (m_cur.Windowwidth / 2);
-					// The right box measures from the wall end, so the same steps are mirrored.
-					float ang = CalTool.GetLineAngle(PT_End, PT_Start);
+					// The right box measures from the wall end towards its start, as the left box
+					// does from the start.
+					float ang = CalTool.GetLineAngle(PT_Start, PT_End);
 					double addx = len * Math.Cos(ang);
 					double addy = -len * Math.Sin(ang);
 					PointH newpt = new PointH(Convert.ToSingle(PT_Start.X + addx), Convert.ToSingle(PT_Start.Y + addy));
