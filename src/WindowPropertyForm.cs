@@ -87,23 +87,6 @@ namespace SymeVex
                 return;
             if (!radioButtonleftdim.Checked)
                 return;
-            // Despite the name, this measures from the wall end point, giving the right-hand clear
-            // distance before the move is applied.
-            float lengthleft = (float)CalTool.GetLineLength(m_window.getWall().getEndpoint(), m_window.insertPt) - m_window.Windowwidth / 2;
-
-            if ((decimal)lengthleft < numericUpDownrightdim.Minimum)
-            {
-                numericUpDownrightdim.Minimum = (decimal)lengthleft;
-            }
-            if ((decimal)lengthleft > numericUpDownrightdim.Maximum)
-            {
-                numericUpDownrightdim.Maximum = (decimal)lengthleft;
-            }
-
-            // Changing the right box here raises its own ValueChanged, which returns early because
-            // the right radio button is not checked.
-            numericUpDownrightdim.Value = (decimal)lengthleft;
-
             // The insert point must not sit on the start point, or length is zero and the division
             // gives NaN or infinity.
             float length = (float)CalTool.GetLineLength(m_window.insertPt, m_window.getWall().getStartpoint());
@@ -124,6 +107,23 @@ namespace SymeVex
             m_window.Move(movePoint);
             m_window.lineToWindow();
             m_window.getWall().DoorToPts();
+
+            // Despite the name, this measures from the wall end point, giving the right-hand clear
+            // distance once the window has moved.
+            float lengthleft = (float)CalTool.GetLineLength(m_window.getWall().getEndpoint(), m_window.insertPt) - m_window.Windowwidth / 2;
+
+            if ((decimal)lengthleft < numericUpDownrightdim.Minimum)
+            {
+                numericUpDownrightdim.Minimum = (decimal)lengthleft;
+            }
+            if ((decimal)lengthleft > numericUpDownrightdim.Maximum)
+            {
+                numericUpDownrightdim.Maximum = (decimal)lengthleft;
+            }
+
+            // Changing the right box here raises its own ValueChanged, which returns early because
+            // the right radio button is not checked.
+            numericUpDownrightdim.Value = (decimal)lengthleft;
             m_scence.draw();
         }
 
@@ -134,21 +134,6 @@ namespace SymeVex
                 return;
             if (!radioButtonrightdim.Checked)
                 return;
-            // Reads the left distance from the insert point before it is moved, so the left box
-            // reflects the previous position.
-            float lengthleft = (float)CalTool.GetLineLength(m_window.getWall().getStartpoint(), m_window.insertPt) - m_window.Windowwidth / 2;
-
-            if ((decimal)lengthleft < numericUpDownleftdim.Minimum)
-            {
-                numericUpDownleftdim.Minimum = (decimal)lengthleft;
-            }
-            if ((decimal)lengthleft > numericUpDownleftdim.Maximum)
-            {
-                numericUpDownleftdim.Maximum = (decimal)lengthleft;
-            }
-
-            numericUpDownleftdim.Value = (decimal)lengthleft;
-
             float length = (float)CalTool.GetLineLength(m_window.insertPt, m_window.getWall().getEndpoint());
             // Mirror of the left case, measured from the end point. The insert point must not
             // coincide with the end point.
@@ -163,6 +148,21 @@ namespace SymeVex
             m_window.Move(movePoint);
             m_window.lineToWindow();
             m_window.getWall().DoorToPts();
+
+            // Reads the left distance from the insert point once it has moved, so the left box
+            // reflects the new position.
+            float lengthleft = (float)CalTool.GetLineLength(m_window.getWall().getStartpoint(), m_window.insertPt) - m_window.Windowwidth / 2;
+
+            if ((decimal)lengthleft < numericUpDownleftdim.Minimum)
+            {
+                numericUpDownleftdim.Minimum = (decimal)lengthleft;
+            }
+            if ((decimal)lengthleft > numericUpDownleftdim.Maximum)
+            {
+                numericUpDownleftdim.Maximum = (decimal)lengthleft;
+            }
+
+            numericUpDownleftdim.Value = (decimal)lengthleft;
             m_scence.draw();
         }
         private void radioButtonleftdim_Click(object sender, EventArgs e)

@@ -35,7 +35,12 @@ namespace SymeVex
 
 		public override void InitUI()
 		{
-
+			m_CtrcontextMenuwall = new ContextMenuStrip();
+			m_CtrDelWindow = new ToolStripMenuItem("删除窗");
+			m_CtrProperty = new ToolStripMenuItem("属性");
+			m_CtrDelWindow.Click += new EventHandler(DelWindow_Click);
+			m_CtrProperty.Click += new EventHandler(Property_Click);
+			m_CtrcontextMenuwall.Items.AddRange(new ToolStripItem[] { m_CtrDelWindow, m_CtrProperty });
 		}
 
 		private void DelWindow_Click(Object sender, EventArgs e)
@@ -144,12 +149,12 @@ namespace SymeVex
 
 		public override void OnBeginOp()
 		{
-
+			m_scene.m_drawpanel.ContextMenuStrip = m_CtrcontextMenuwall;
 		}
 
 		public override void OnFinshOp()
 		{
-
+			m_scene.m_drawpanel.ContextMenuStrip = null;
 		}
 
 		public override void ActCommand(string strcommand)

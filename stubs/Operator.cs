@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
+using CYNENORTextLine;
 using CYNENORWall;
 
 namespace ScenseBase
@@ -23,6 +24,12 @@ namespace ScenseBase
         {
             Hitinfo hit = m_scene.isHit(new PointH(x, y), 200, true);
             m_boxstart = hit == null && mousetype == MOUSE_TYPE.MOUSE_LEFT_DOWN ? new PointH(x, y) : null;
+            if (hit == null)
+            {
+                // A press on empty space takes the dimensions of the last clicked object away.
+                m_scene.m_tempobjects.OfType<TextLine>().ToList().ForEach(d => d.showtxt.Visible = false);
+                m_scene.ResetTempObject();
+            }
             for (; hit != null; hit = hit.m_next)
             {
                 BaseOperate op = m_scene.getoperatefor(hit.m_hitobject.ClassName);
