@@ -50,6 +50,13 @@ namespace Example
             inner.CheckedChanged += (s, e) => m_scene.m_WallDrawType = inner.Checked ? 1 : 0;
             m_tools.Controls.Add(inner);
 
+            AddButton("apply bar", () => m_scene.New_UpEleBar());
+            AddButton("lock", () => m_scene.New_Lock(true));
+            AddButton("unlock", () => m_scene.New_Lock(false));
+            TextBox info = new TextBox { Width = 330, Text = "PSTypeName=平开窗,PartsName=白色平开窗,PartsNumber=C-1001" };
+            m_tools.Controls.Add(info);
+            AddButton("drop part", () => m_scene.dropobject("windowoperate", info.Text));
+
             m_scene.m_elebar.Dock = DockStyle.Right;
             m_scene.m_elebar.Width = 260;
             m_scene.m_elebar.Visible = false;

@@ -269,17 +269,7 @@ namespace SymeVex
                 if (New_Info != "")
                 {
                     N_Info = New_Info;
-                    foreach (string str in New_Info.Split(','))
-                    {
-                        string[] New_Strs = str.Split('=');
-                        // Parsing of the Info list stops at the first item without an '='. Later
-                        // items are ignored, and duplicate keys keep their first value.
-                        if (New_Strs.Length <= 1) break;
-                        if (!this.N_Info_Message.Keys.Contains(New_Strs[0]))
-                        {
-                            this.N_Info_Message.Add(New_Strs[0], New_Strs[1]);
-                        }
-                    }
+                    New_ReadInfo(New_Info);
                 }
                 #endregion
 
@@ -491,6 +481,24 @@ namespace SymeVex
         }
 
         #region 新加
+        /// <summary>
+        /// Reads the key=value items of an Info string into N_Info_Message.
+        /// </summary>
+        public void New_ReadInfo(string info)
+        {
+            foreach (string str in info.Split(','))
+            {
+                string[] New_Strs = str.Split('=');
+                // Parsing of the Info list stops at the first item without an '='. Later
+                // items are ignored, and duplicate keys keep their first value.
+                if (New_Strs.Length <= 1) break;
+                if (!this.N_Info_Message.Keys.Contains(New_Strs[0]))
+                {
+                    this.N_Info_Message.Add(New_Strs[0], New_Strs[1]);
+                }
+            }
+        }
+
         internal void New_GetDetailValue()
         {
             m_scene.New_ClickMessage.Y_N_Name = this.objCNname;

@@ -1022,7 +1022,7 @@ namespace SymeVex
 		public override void New_UpObjValue(bool isClose)
 		{
 			if (isClose) return;
-			if (m_cur == null || m_cur.ClassName != "window") return;
+			if (m_cur == null || m_cur.ClassName != "Window") return;
 			m_cur.Frame_IsExists = m_scene.New_ClickMessage.MenTao;
 			m_cur.Sill_IsExists = m_scene.New_ClickMessage.MenKan;
 			m_cur.Sill_height = m_scene.New_ClickMessage.MenKan_Len;
@@ -1342,6 +1342,7 @@ namespace SymeVex
 			else
 			{
 				m_cur.N_Info = info;
+				m_cur.New_ReadInfo(info);
 				m_state = WINDOWS_CREATE_STATE.WINDOWS_CREATE_DRAW;
 			}
 			

@@ -26,9 +26,7 @@ namespace ScenseBase
             m_boxstart = hit == null && mousetype == MOUSE_TYPE.MOUSE_LEFT_DOWN ? new PointH(x, y) : null;
             if (hit == null)
             {
-                // A press on empty space takes the dimensions of the last clicked object away.
-                m_scene.m_tempobjects.OfType<TextLine>().ToList().ForEach(d => d.showtxt.Visible = false);
-                m_scene.ResetTempObject();
+                cleartemp();
             }
             for (; hit != null; hit = hit.m_next)
             {
@@ -75,7 +73,15 @@ namespace ScenseBase
                 m_scene.getcurhouse().delObject(obj);
                 obj.Delete();
             }
+            cleartemp();
             m_scene.draw();
+        }
+
+        /// <summary>Takes the dimensions of the last clicked object away.</summary>
+        private void cleartemp()
+        {
+            m_scene.m_tempobjects.OfType<TextLine>().ToList().ForEach(d => d.showtxt.Visible = false);
+            m_scene.ResetTempObject();
         }
 
         private List<DrawObject> selected()
