@@ -57,6 +57,10 @@ namespace Example
             m_tools.Controls.Add(info);
             AddButton("drop part", () => m_scene.dropobject("windowoperate", info.Text));
 
+            AddButton("save", () => WithFile(new SaveFileDialog { Filter = "plan|*.xml" }, m_scene.savefile));
+            AddButton("open", () => WithFile(new OpenFileDialog { Filter = "plan|*.xml" }, m_scene.openfile));
+            AddButton("import old", () => WithFile(new OpenFileDialog(), m_scene.importoldfile));
+
             m_scene.m_elebar.Dock = DockStyle.Right;
             m_scene.m_elebar.Width = 260;
             m_scene.m_elebar.Visible = false;
@@ -70,6 +74,14 @@ namespace Example
                     m_scene.keydown(e.KeyCode);
                 }
             };
+        }
+
+        private static void WithFile(FileDialog dialog, Action<string> act)
+        {
+            if (dialog.ShowDialog() == DialogResult.OK)
+            {
+                act(dialog.FileName);
+            }
         }
 
         private void AddButton(string text, Action click)

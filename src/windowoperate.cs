@@ -1170,11 +1170,13 @@ namespace SymeVex
 			float current_X_Width = optObj.Windowwidth;
 			float current_Y_Width = optObj.WindowThickness;
 
-			// This mirrors dwgmove, except the shrunk width is kept in a local variable.
+			// This mirrors dwgmove: the shrunk width is kept in a local variable and given to the
+			// window, so that its hole, dimensions and saved width match its symbol.
 			if (current_X_Width > wallLongline)
 			{
 				m_tempwidth = current_X_Width; //记录老尺寸，以备下次使用。
 				current_X_Width = wallLongline * 2 / 3; //重新设置宽度
+				optObj.Windowwidth = current_X_Width;
 				optObj.scale(current_X_Width / optObj.Window.BodyRect.Width, optObj.WindowThickness / optObj.Window.BodyRect.Height);
 			}
 
