@@ -53,13 +53,23 @@ namespace Example
             AddButton("apply bar", () => m_scene.New_UpEleBar());
             AddButton("lock", () => m_scene.New_Lock(true));
             AddButton("unlock", () => m_scene.New_Lock(false));
-            TextBox info = new TextBox { Width = 330, Text = "PSTypeName=平开窗,PartsName=白色平开窗,PartsNumber=C-1001" };
+            TextBox info = new TextBox { Width = 300, Text = "PSTypeName=平开窗,PartsName=白色平开窗,PartsNumber=C-1001" };
             m_tools.Controls.Add(info);
             AddButton("drop part", () => m_scene.dropobject("windowoperate", info.Text));
 
             AddButton("save", () => WithFile(new SaveFileDialog { Filter = "plan|*.xml" }, m_scene.savefile));
             AddButton("open", () => WithFile(new OpenFileDialog { Filter = "plan|*.xml" }, m_scene.openfile));
             AddButton("import old", () => WithFile(new OpenFileDialog(), m_scene.importoldfile));
+
+            foreach (string command in new[] { "copy", "mirror", "rotate" })
+            {
+                AddButton(command, () =>
+                {
+                    m_scene.finshEnd();
+                    m_scene.ActCommand(command);
+                });
+            }
+            AddButton("picture", () => WithFile(new SaveFileDialog { Filter = "png|*.png" }, m_scene.savehouseimage));
 
             m_scene.m_elebar.Dock = DockStyle.Right;
             m_scene.m_elebar.Width = 260;

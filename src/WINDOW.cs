@@ -594,7 +594,9 @@ namespace SymeVex
 
             GraphicsPath ph = new System.Drawing.Drawing2D.GraphicsPath();
             ph.AddRectangle(selectrec);
-            Region rgn = new Region(ph);
+            // A rectangle region, not one built from the path: Mono's GDI+ turns a path region into
+            // a bitmap and aborts the program for a box larger than about 1.4 m a side.
+            Region rgn = new Region(selectrec);
             bool yOnHit = false;
             // Box selection only counts the window when its centre lies inside the box.
             if (rgn.IsVisible(m_center))
@@ -827,14 +829,15 @@ namespace SymeVex
             m_windowAngle = m_window.getAngle();
 
             cal.Angle(center, angle, m_center);
+            cal.Angle(center, angle, m_insertpoint);
             cal.Angle(center, angle, m_start);
             cal.Angle(center, angle, m_end);
 
             //操作门区用的四点坐标
             if (pts != null)
             {
-                // The pick outline turns with the window so hit testing stays aligned without a
-                // rebuild.
+                // The pick outline turns with the window; lineToWindow below then rebuilds it and
+                // the hole around the turned insert point.
                 for (int i = 0; i < pts.Count(); i++)
                 {
                     PointF ptf = pts[i];
@@ -844,6 +847,7 @@ namespace SymeVex
                     pts[i].Y = ph.Y;
                 }
             }
+            lineToWindow();
         }
 
         /// <summary>

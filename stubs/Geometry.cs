@@ -181,7 +181,8 @@ namespace ScenseBase
         {
             double ax = a2.X - a1.X, ay = a2.Y - a1.Y, bx = b2.X - b1.X, by = b2.Y - b1.Y;
             double d = ax * by - ay * bx;
-            if (Math.Abs(d) < 1e-9)
+            // Lines less than about 0.006° apart count as parallel (float rounding of a turned wall).
+            if (Math.Abs(d) < 1e-4 * Math.Sqrt((ax * ax + ay * ay) * (bx * bx + by * by)))
             {
                 return null;
             }
