@@ -592,10 +592,8 @@ namespace SymeVex
         public override bool onhitrect(RectangleF selectrec)
         {
 
-            GraphicsPath ph = new System.Drawing.Drawing2D.GraphicsPath();
-            ph.AddRectangle(selectrec);
-            // A rectangle region, not one built from the path: Mono's GDI+ turns a path region into
-            // a bitmap and aborts the program for a box larger than about 1.4 m a side.
+            // A rectangle region, not one built from a path: Mono's GDI+ turns a path region into a
+            // bitmap and aborts the program for a box larger than about 1.4 m a side.
             Region rgn = new Region(selectrec);
             bool yOnHit = false;
             // Box selection only counts the window when its centre lies inside the box.
