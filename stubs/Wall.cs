@@ -120,7 +120,9 @@ namespace CYNENORWall
         /// <summary>Orders the openings along the wall, from its start.</summary>
         public void DoorToPts()
         {
-            m_windows = m_windows.OrderBy(w => w.getRect().IsEmpty ? 0 : CalTool.GetLineLength(m_start, new PointH(w.getRect().X + w.getRect().Width / 2, w.getRect().Y + w.getRect().Height / 2))).ToList();
+            m_windows = m_windows.Select(w => new { w, rect = w.getRect() })
+                .OrderBy(o => o.rect.IsEmpty ? 0 : CalTool.GetLineLength(m_start, new PointH(o.rect.X + o.rect.Width / 2, o.rect.Y + o.rect.Height / 2)))
+                .Select(o => o.w).ToList();
         }
 
         /// <summary>Sets YYF_InStart and YYF_InEnd to the ends of the shorter face.</summary>

@@ -22,9 +22,8 @@ namespace WindowTool.Tests
         [Fact]
         public void ThePropertiesDialogMovesTheWindowLiveAndAppliesItsSizes()
         {
-            Plan plan = new Plan();
-            plan.Room();
-            WINDOW window = plan.Place("普通推拉窗", 3000, 300);
+            WINDOW window;
+            Plan plan = Plan.RoomWith("普通推拉窗", 3000, 300, out window);
             decimal[] shown = null;
             var seen = Dialogs.Answer(form =>
             {

@@ -12,9 +12,8 @@ namespace WindowTool.Tests
         [Fact]
         public void DraggingTheBodySlidesTheWindowAlongItsWallClampedAtTheEnd()
         {
-            Plan plan = new Plan();
-            plan.Room();
-            WINDOW window = plan.Place("普通推拉窗", 3000, 300);
+            WINDOW window;
+            Plan plan = Plan.RoomWith("普通推拉窗", 3000, 300, out window);
 
             plan.Drag(3000, 0, 4000, 50);
             Assert.Equal(new PointH(4000, 0), window.insertPt);
@@ -29,9 +28,8 @@ namespace WindowTool.Tests
         [Fact]
         public void DraggingAnEndResizesTheWindowTheOtherEndStaying()
         {
-            Plan plan = new Plan();
-            plan.Room();
-            WINDOW window = plan.Place("普通推拉窗", 3000, 300);
+            WINDOW window;
+            Plan plan = Plan.RoomWith("普通推拉窗", 3000, 300, out window);
 
             plan.Drag(3750, 0, 4250, 30);
             Assert.Equal(2000, window.Windowwidth, 3);
@@ -43,9 +41,8 @@ namespace WindowTool.Tests
         [Fact]
         public void AResizeTo250OrLessIsRefused()
         {
-            Plan plan = new Plan();
-            plan.Room();
-            WINDOW window = plan.Place("普通推拉窗", 3000, 300);
+            WINDOW window;
+            Plan plan = Plan.RoomWith("普通推拉窗", 3000, 300, out window);
 
             plan.Drag(3750, 0, 2500, 0);
             Assert.Equal(1500, window.Windowwidth);

@@ -34,6 +34,15 @@ namespace WindowTool.Tests
             return new[] { Wall(0, 0, 6000, 0), Wall(6000, 0, 6000, 4000), Wall(6000, 4000, 0, 4000), Wall(0, 4000, 0, 0) };
         }
 
+        /// <summary>A room with one window placed from the palette.</summary>
+        public static Plan RoomWith(string name, float x, float y, out WINDOW window)
+        {
+            Plan plan = new Plan();
+            plan.Room();
+            window = plan.Place(name, x, y);
+            return plan;
+        }
+
         public List<WINDOW> Windows
         {
             get { return Scene.getcurhouse().objects.OfType<WINDOW>().ToList(); }

@@ -13,9 +13,8 @@ namespace WindowTool.Tests
         [Fact]
         public void AnOpenedPlanHasEveryWindowBackOnItsWall()
         {
-            Plan plan = new Plan();
-            plan.Room();
-            WINDOW push = plan.Place("普通推拉窗", 3000, 300);
+            WINDOW push;
+            Plan plan = Plan.RoomWith("普通推拉窗", 3000, 300, out push);
             push.N_Info = "PartsName=白窗,PartsNumber=W-7";
             push.Frame_IsExists = 1;
             push.Sill_IsExists = 0;

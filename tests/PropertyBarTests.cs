@@ -12,9 +12,8 @@ namespace WindowTool.Tests
         [Fact]
         public void TheBarShowsTheClickedWindowAndApplyResizesIt()
         {
-            Plan plan = new Plan();
-            plan.Room();
-            WINDOW window = plan.Place("普通推拉窗", 3000, 300);
+            WINDOW window;
+            Plan plan = Plan.RoomWith("普通推拉窗", 3000, 300, out window);
             plan.Click(3000, 0);
             ClickMessage bar = plan.Scene.New_ClickMessage;
             Assert.Same(bar, plan.Scene.m_elebar.SelectedObject);
@@ -35,9 +34,8 @@ namespace WindowTool.Tests
         [Fact]
         public void ALockedWindowIsNotDraggedUntilUnlocked()
         {
-            Plan plan = new Plan();
-            plan.Room();
-            WINDOW window = plan.Place("普通推拉窗", 3000, 300);
+            WINDOW window;
+            Plan plan = Plan.RoomWith("普通推拉窗", 3000, 300, out window);
             plan.Click(3000, 0);
             plan.Scene.New_Lock(true);
             Assert.True(plan.Scene.New_ClickMessage.N_IsLock);

@@ -11,14 +11,6 @@ namespace WindowTool.Tests
 {
     public class SelectionTests
     {
-        private static Plan RoomWith(string name, float x, float y, out WINDOW window)
-        {
-            Plan plan = new Plan();
-            plan.Room();
-            window = plan.Place(name, x, y);
-            return plan;
-        }
-
         private static void SelectAll(Plan plan)
         {
             plan.Drag(-1000, -1000, 7000, 5000);
@@ -28,7 +20,7 @@ namespace WindowTool.Tests
         public void ABoxSelectsTheWindowsWhoseCentreItHolds()
         {
             WINDOW top;
-            Plan plan = RoomWith("普通推拉窗", 3000, 300, out top);
+            Plan plan = Plan.RoomWith("普通推拉窗", 3000, 300, out top);
             WINDOW side = plan.Place("普通推拉窗", 5700, 2000);
             plan.Drag(2000, -500, 4000, 500);
             Assert.Equal(new DrawObject[] { top }, plan.Scene.getcurhouse().objects.Where(o => o.isSelected()));
@@ -39,7 +31,7 @@ namespace WindowTool.Tests
         public void CopiedWallsCarryCopiesOfTheirWindows()
         {
             WINDOW window;
-            Plan plan = RoomWith("普通推拉窗", 3000, 300, out window);
+            Plan plan = Plan.RoomWith("普通推拉窗", 3000, 300, out window);
             SelectAll(plan);
             plan.Scene.ActCommand("copy");
 
@@ -58,7 +50,7 @@ namespace WindowTool.Tests
         public void AMirroredWindowLandsBackOnItsWallFacingTheOtherSide()
         {
             WINDOW window;
-            Plan plan = RoomWith("飘窗", 3000, 300, out window);
+            Plan plan = Plan.RoomWith("飘窗", 3000, 300, out window);
             Wall wall = window.getWall();
             Assert.Equal(Math.PI, window.WindowAngle, 5);
             SelectAll(plan);
@@ -76,7 +68,7 @@ namespace WindowTool.Tests
         public void RotatedWindowsTurnWithTheirWallsAndStayFitted()
         {
             WINDOW window;
-            Plan plan = RoomWith("普通推拉窗", 3000, 300, out window);
+            Plan plan = Plan.RoomWith("普通推拉窗", 3000, 300, out window);
             SelectAll(plan);
             plan.Scene.ActCommand("rotate");
 
@@ -93,7 +85,7 @@ namespace WindowTool.Tests
         public void TurnedWallsCopyWithTheirFacesWhole()
         {
             WINDOW window;
-            Plan plan = RoomWith("普通推拉窗", 3000, 300, out window);
+            Plan plan = Plan.RoomWith("普通推拉窗", 3000, 300, out window);
             plan.Place("飘窗", 2000, 300);
             SelectAll(plan);
             plan.Scene.ActCommand("mirror");
@@ -107,7 +99,7 @@ namespace WindowTool.Tests
         public void TheHouseImageShowsWallsWithWindowOpeningsAndSymbols()
         {
             WINDOW window;
-            Plan plan = RoomWith("普通推拉窗", 3000, 300, out window);
+            Plan plan = Plan.RoomWith("普通推拉窗", 3000, 300, out window);
             plan.Click(-2000, -2000);
             string file = Path.Combine(Path.GetTempPath(), "house.png");
             plan.Scene.savehouseimage(file);

@@ -21,9 +21,8 @@ namespace WindowTool.Tests
         [Fact]
         public void ATypedDistanceMovesTheWindowFromThatWallEnd()
         {
-            Plan plan = new Plan();
-            plan.Room();
-            WINDOW window = plan.Place("普通推拉窗", 3000, 300);
+            WINDOW window;
+            Plan plan = Plan.RoomWith("普通推拉窗", 3000, 300, out window);
             Type(plan, window, 0, "500");
             Assert.Equal(1250, window.insertPt.X, 2);
             Type(plan, window, 1, "500");
@@ -35,9 +34,8 @@ namespace WindowTool.Tests
         [Fact]
         public void ATypedDistanceIsClampedToTheWallLengthLessTheWidth()
         {
-            Plan plan = new Plan();
-            plan.Room();
-            WINDOW window = plan.Place("普通推拉窗", 3000, 300);
+            WINDOW window;
+            Plan plan = Plan.RoomWith("普通推拉窗", 3000, 300, out window);
             Type(plan, window, 1, "9000");
             Assert.Equal(750, window.insertPt.X, 2);
         }
@@ -45,9 +43,8 @@ namespace WindowTool.Tests
         [Fact]
         public void TextThatIsNoNumberShowsAMessageAndMovesNothing()
         {
-            Plan plan = new Plan();
-            plan.Room();
-            WINDOW window = plan.Place("普通推拉窗", 3000, 300);
+            WINDOW window;
+            Plan plan = Plan.RoomWith("普通推拉窗", 3000, 300, out window);
             Assert.Equal(new[] { "请输入正确的大小" }, Dialogs.Answer(DialogResult.OK, () => Type(plan, window, 0, "abc")));
             Assert.Equal(3000, window.insertPt.X);
         }
