@@ -187,6 +187,20 @@ namespace SymeVex
             newob.m_wallid = this.m_wallid;
             newob.WindowThickness = this.WindowThickness;
             newob.objCNname = this.objCNname;
+            newob.Frame_IsExists = this.Frame_IsExists;
+            newob.Frame_width = this.Frame_width;
+            newob.Frame_ZSline_Sect = this.Frame_ZSline_Sect;
+            newob.Frame_ZSline_Height = this.Frame_ZSline_Height;
+            newob.Frame_ZSline_Depth = this.Frame_ZSline_Depth;
+            newob.Frame_data3d = this.Frame_data3d;
+            newob.Sill_IsExists = this.Sill_IsExists;
+            newob.Sill_height = this.Sill_height;
+            newob.Sill_data3d = this.Sill_data3d;
+            newob.Sill_Info = this.Sill_Info;
+            newob.N_Info = this.N_Info;
+            newob.N_Info_Message = new Dictionary<string, string>(this.N_Info_Message);
+            newob.N_OtherInfos = this.N_OtherInfos.ToDictionary(o => o.Key, o => new Dictionary<string, string>(o.Value));
+            newob.Data3D = this.Data3D;
 
 
             //关键步骤

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -32,6 +33,12 @@ namespace WindowTool.Tests
         {
             WINDOW window;
             Plan plan = Plan.RoomWith("普通推拉窗", 3000, 300, out window);
+            window.Frame_IsExists = 1;
+            window.Sill_height = 30;
+            window.Data3D = "box";
+            window.N_Info = "PartsName=白窗";
+            window.New_ReadInfo(window.N_Info);
+            window.N_OtherInfos["base_object_window"] = new Dictionary<string, string> { { "color", "white" } };
             SelectAll(plan);
             plan.Scene.ActCommand("copy");
 
@@ -44,6 +51,9 @@ namespace WindowTool.Tests
             Assert.Equal(new PointH(3000 + 7240, 0), copy.insertPt);
             Assert.Equal(3000 + 7240 - 750, copy.startPt.X, 2);
             Assert.Equal(new PointH(3000, 0), window.insertPt);
+            // The copy keeps the frame, sill, info, other infos and 3D data.
+            Assert.Equal(new object[] { 1, 30f, "box", "PartsName=白窗", "白窗", "white" },
+                new object[] { copy.Frame_IsExists, copy.Sill_height, copy.Data3D, copy.N_Info, copy.N_Info_Message["PartsName"], copy.N_OtherInfos["base_object_window"]["color"] });
         }
 
         [Fact]
