@@ -1040,9 +1040,14 @@ namespace SymeVex
                 // Only paths containing ".png" are loaded. Any other file returns false.
                 if (imgFilePath.Contains(".png"))
                 {
-                    FileStream fs = new FileStream(imgFilePath, FileMode.Open, FileAccess.Read);//可以是其他重载方法
-                    this.N_Info_image = Image.FromStream(fs);
-                    fs.Close();
+                    // The image reads its pixels from its stream as long as it lives, so it gets a
+                    // copy of the file in memory and the file is closed, even when no image is read.
+                    using (FileStream fs = new FileStream(imgFilePath, FileMode.Open, FileAccess.Read))//可以是其他重载方法
+                    {
+                        MemoryStream ms = new MemoryStream();
+                        fs.CopyTo(ms);
+                        this.N_Info_image = Image.FromStream(ms);
+                    }
                     return true;
                 }
                 else
