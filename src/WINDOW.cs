@@ -600,6 +600,8 @@ namespace SymeVex
                 hit.m_hitstate = HIT_STATE.LINE_HIT;
                 hit.m_hitobject = this;
             }
+            rgn.Dispose();
+            ph.Dispose();
             return hit;
         }
 
@@ -615,6 +617,7 @@ namespace SymeVex
             {
                 yOnHit = true;
             }
+            rgn.Dispose();
             return yOnHit;
 
         }
@@ -681,11 +684,17 @@ namespace SymeVex
 
             if (this.getWall() != null && this.getWall().N_WallType == CXML_XMLHelper.WallType.AboveDoorHole)
             {
-                g.FillPath(new SolidBrush(Color.FromArgb(191, 239, 255)), gp);
+                using (SolidBrush brush = new SolidBrush(Color.FromArgb(191, 239, 255)))
+                {
+                    g.FillPath(brush, gp);
+                }
             }
             else
             {
-                g.FillPath(new SolidBrush(Color.FromArgb(255, 255, 255)), gp);
+                using (SolidBrush brush = new SolidBrush(Color.FromArgb(255, 255, 255)))
+                {
+                    g.FillPath(brush, gp);
+                }
             }
             gp.Dispose();
             double ang = Math.Round(m_windowAngle * 180 / Math.PI);
@@ -694,14 +703,18 @@ namespace SymeVex
             if (this.isSelected())
             {
                 //实心
-                g.DrawEllipse(new System.Drawing.Pen(Color.FromArgb(27, 122, 252), 120f), m_start.X - 60f, m_start.Y - 60f, 120f, 120f);
-                g.DrawEllipse(new System.Drawing.Pen(Color.FromArgb(27, 122, 252), 120f), m_end.X - 60f, m_end.Y - 60f, 120f, 120f);
+                using (System.Drawing.Pen grip = new System.Drawing.Pen(Color.FromArgb(27, 122, 252), 120f))
+                {
+                    g.DrawEllipse(grip, m_start.X - 60f, m_start.Y - 60f, 120f, 120f);
+                    g.DrawEllipse(grip, m_end.X - 60f, m_end.Y - 60f, 120f, 120f);
+                }
 
                 // The arrow runs 300 units from the centre at the window angle minus PI/2.
                 PointH p = CalTool.New_CalPoint_ByAngAndLenth(this.Center, 300.0f,Convert.ToSingle(this.WindowAngle-Math.PI/2));
                 System.Drawing.Pen New_Pen = new System.Drawing.Pen(Color.FromArgb(27, 122, 252), 100f);
                 New_Pen.EndCap = System.Drawing.Drawing2D.LineCap.ArrowAnchor;
                 g.DrawLine(New_Pen, this.Center,p);
+                New_Pen.Dispose();
 
             }
         }
