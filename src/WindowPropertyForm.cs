@@ -75,19 +75,20 @@ namespace SymeVex
         private void btnOK_Click(object sender, EventArgs e)
         {
             // Every size is read before any is applied: empty or non-numeric text shows a message
-            // and keeps the dialog open, the window unchanged. The edits are not range-checked.
+            // and keeps the dialog open, the window unchanged. Only applied sizes close it with OK.
+            // The edits are not range-checked.
             float width, elev, height, thickness;
             if (!float.TryParse(textboxwidth.Text, out width) || !float.TryParse(textboxGNDheight.Text, out elev)
                 || !float.TryParse(textboxheight.Text, out height) || !float.TryParse(textBoxthickness.Text, out thickness))
             {
                 MessageBox.Show("请输入正确的大小");
-                this.DialogResult = DialogResult.None;
                 return;
             }
             m_window.Windowwidth = width;
             m_window.elev = elev;
             m_window.WindowHeight = height;
             m_window.WindowThickness = thickness;
+            this.DialogResult = DialogResult.OK;
         }
         private void numericUpDownleftdim_ValueChanged(object sender, EventArgs e)
         {

@@ -26,10 +26,17 @@ namespace WindowTool.Tests
             WINDOW window;
             Plan plan = Plan.RoomWith("普通推拉窗", 3000, 300, out window);
             decimal[] shown = null;
-            float[] kept = null;
+            float kept = 0;
             List<string> refused = null;
             var seen = Dialogs.Answer(form =>
             {
+                if (refused != null)
+                {
+                    // Still open after the refused 确认: the height is mended and confirmed.
+                    Find<TextBox>(form, "textboxheight").Text = "1400";
+                    Find<Button>(form, "btnOK").PerformClick();
+                    return;
+                }
                 Assert.Equal("1500", Find<TextBox>(form, "textboxwidth").Text);
                 NumericUpDown left = Find<NumericUpDown>(form, "numericUpDownleftdim");
                 NumericUpDown right = Find<NumericUpDown>(form, "numericUpDownrightdim");
@@ -41,15 +48,13 @@ namespace WindowTool.Tests
                 Find<TextBox>(form, "textboxwidth").Text = "1200";
                 Find<TextBox>(form, "textboxheight").Text = "";
                 refused = Dialogs.Answer(f => { if (f != form) f.DialogResult = DialogResult.OK; }, () => Find<Button>(form, "btnOK").PerformClick());
-                kept = new[] { window.Windowwidth, form.Visible ? 1 : 0 };
-                Find<TextBox>(form, "textboxheight").Text = "1400";
-                Find<Button>(form, "btnOK").PerformClick();
+                kept = window.Windowwidth;
             }, () => Menu(plan, 3000, 0, "属性"));
 
-            Assert.Equal(new[] { "门窗参数" }, seen);
+            Assert.Equal(new[] { "门窗参数", "门窗参数" }, seen);
             // An empty height shows a message, keeps the dialog open and applies nothing.
             Assert.Contains("请输入正确的大小", refused);
-            Assert.Equal(new[] { 1500f, 1 }, kept);
+            Assert.Equal(1500, kept);
             // 500 from the left end leaves 6000 - 500 - 1500 on the right; 1000 from the right, 3500 on the left.
             Assert.Equal(new[] { 4000m, 3500m, 4250m }, shown);
             Assert.Equal(1200, window.Windowwidth);
