@@ -349,7 +349,6 @@ namespace SymeVex
                 // The drawing is scaled from its native body size to width by thickness, then
                 // rotated and placed. Example: a 1000-wide body and a width of 1500 give an x
                 // scale of 1.5.
-                Single sca = m_width / Window.BodyRect.Width;
                 scale(m_width / Window.BodyRect.Width, m_thickness / Window.BodyRect.Height);
                 rotate(m_windowAngle);
                 Move(m_center.Clone());
@@ -624,8 +623,7 @@ namespace SymeVex
         //得到窗中线与inpoint垂直的点
         public override float getNearverticalPoint(PointH inpoint, ref PointH nearPoint)
         {
-            float lengths = 0f;
-            return lengths;
+            return 0f;
         }
         public override void onProperty()
         {
@@ -697,7 +695,6 @@ namespace SymeVex
                 }
             }
             gp.Dispose();
-            double ang = Math.Round(m_windowAngle * 180 / Math.PI);
             m_window.Draw(g);
 
             if (this.isSelected())
@@ -968,10 +965,10 @@ namespace SymeVex
 
                 PointF l_a3 = new PointF(Center.X + (l_cp.X - Center.X) * WindowThickness / (2 * l_Len) + (m_start.X - l_cp.X), Center.Y + (l_cp.Y - Center.Y) * WindowThickness / (2 * l_Len) + (m_start.Y - l_cp.Y));
                 PointF l_a4 = new PointF(Center.X + (l_cp.X - Center.X) * WindowThickness / (2 * l_Len) + (m_end.X - l_cp.X), Center.Y + (l_cp.Y - Center.Y) * WindowThickness / (2 * l_Len) + (m_end.Y - l_cp.Y));
-                pts[0] = (PointF)l_a1;
-                pts[1] = (PointF)l_a2;
-                pts[2] = (PointF)l_a4;
-                pts[3] = (PointF)l_a3;
+                pts[0] = l_a1;
+                pts[1] = l_a2;
+                pts[2] = l_a4;
+                pts[3] = l_a3;
             }
         }
 
@@ -1028,7 +1025,7 @@ namespace SymeVex
         /// </summary>
         public void YYF_Setscale(float W, float H, PointH center)
         {
-            PointH p = m_window.YYF_SetetBodyRect(W, H, center);
+            m_window.YYF_SetetBodyRect(W, H, center);
             this.Windowwidth = W;
             this.WindowThickness = H;
             this.Center = center;
