@@ -610,23 +610,18 @@ namespace SymeVex
 				return;
 			}
 
-			bool IsScale = true;
+			// The new centre is the midpoint between the fixed corner and the dragged foot.
+			// The insert point is then projected back onto the wall centerline.
+			PointH Mid = new PointH((PT0.X + BCKfoot.X) / 2, (PT0.Y + BCKfoot.Y) / 2);
+			m_cur.YYF_Setscale((float)BCK, Sheng, Mid);
 
-			if (IsScale)
-			{
-				// The new centre is the midpoint between the fixed corner and the dragged foot.
-				// The insert point is then projected back onto the wall centerline.
-				PointH Mid = new PointH((PT0.X + BCKfoot.X) / 2, (PT0.Y + BCKfoot.Y) / 2);
-				m_cur.YYF_Setscale((float)BCK, Sheng, Mid);
+			Wall wall = m_cur.getWall();
 
-				Wall wall = m_cur.getWall();
+			m_cur.insertPt = ScenseBase.CalTool.GetClosePt(wall.getStartpoint(), wall.getEndpoint(), Mid, true);
 
-				m_cur.insertPt = ScenseBase.CalTool.GetClosePt(wall.getStartpoint(), wall.getEndpoint(), Mid, true);
-
-				m_cur.lineToWindow();
-				m_cur.getWall().DoorToPts();
-				YYF_SetDim();
-			}
+			m_cur.lineToWindow();
+			m_cur.getWall().DoorToPts();
+			YYF_SetDim();
 		}
 		public override void mouseup(MOUSE_TYPE mousetype, int x, int y)
 		{
@@ -1122,10 +1117,8 @@ namespace SymeVex
 				MessageBox.Show(m_scene.getAppPath() + "\\product\\dwg\\" + windowname + ".xml  目录下缺少窗文件");
 				return null;
 			}
-			bool IsSuccess=window.Window.LoadXML(filename);
+			window.Window.LoadXML(filename);
 
-			systeminfo sysinfo = m_scene.getsysteminfo();
-			BuildStruoct buildinfo = sysinfo.getStructSize(windowname);
 			window.Windowwidth = width;
 			window.WindowThickness = length;
 			window.WindowHeight = height;
