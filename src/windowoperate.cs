@@ -17,7 +17,7 @@ namespace SymeVex
 	class windowoperate : BaseOperate
 	{
 		private PointH m_mouserightpos = new PointH(0, 0);
-		ContextMenuStrip m_CtrcontextMenuwall;
+		ContextMenuStrip m_CtrcontextMenuwindow;
 
 		private float m_tempwidth = 0;
 		ToolStripMenuItem m_CtrDelWindow;
@@ -35,12 +35,12 @@ namespace SymeVex
 
 		public override void InitUI()
 		{
-			m_CtrcontextMenuwall = new ContextMenuStrip();
+			m_CtrcontextMenuwindow = new ContextMenuStrip();
 			m_CtrDelWindow = new ToolStripMenuItem("删除窗");
 			m_CtrProperty = new ToolStripMenuItem("属性");
 			m_CtrDelWindow.Click += new EventHandler(DelWindow_Click);
 			m_CtrProperty.Click += new EventHandler(Property_Click);
-			m_CtrcontextMenuwall.Items.AddRange(new ToolStripItem[] { m_CtrDelWindow, m_CtrProperty });
+			m_CtrcontextMenuwindow.Items.AddRange(new ToolStripItem[] { m_CtrDelWindow, m_CtrProperty });
 		}
 
 		private void DelWindow_Click(Object sender, EventArgs e)
@@ -73,15 +73,15 @@ namespace SymeVex
 
 		private void Property_Click(Object sender, EventArgs e)
 		{
-			Hitinfo line = m_scene.isHit(m_mouserightpos, 10, false);
-			if (line != null)
+			Hitinfo hitinfo = m_scene.isHit(m_mouserightpos, 10, false);
+			if (hitinfo != null)
 			{
-				if (line.m_hitstate == HIT_STATE.NONE_HIT)
+				if (hitinfo.m_hitstate == HIT_STATE.NONE_HIT)
 				{
 					return;
 				}
 
-				DrawObject firstobj = line.m_hitobject;
+				DrawObject firstobj = hitinfo.m_hitobject;
 				if (firstobj.gettype() != Object_Type.OBJTYPE_WINDOW)
 				{
 					return;
@@ -149,7 +149,7 @@ namespace SymeVex
 
 		public override void OnBeginOp()
 		{
-			m_scene.m_drawpanel.ContextMenuStrip = m_CtrcontextMenuwall;
+			m_scene.m_drawpanel.ContextMenuStrip = m_CtrcontextMenuwindow;
 		}
 
 		public override void OnFinshOp()
@@ -508,7 +508,7 @@ namespace SymeVex
 				}
 				else
 				{
-					Wall w = (Wall)(close);
+					Wall w = (Wall)close;
 					dwgmove(w, cur);
 					m_cur.setWall(w);
 					m_scene.AddTempObject(m_leftdim);
@@ -1321,11 +1321,11 @@ namespace SymeVex
 		{
 			string[] Strs = info.Split(',');
 
-			string str12 = "";
-			CXML_XMLHelper.XMLHelper.Get_SplicString<string>(Strs, "PSTypeName", '=', ref str12);
+			string pstypename = "";
+			CXML_XMLHelper.XMLHelper.Get_SplicString<string>(Strs, "PSTypeName", '=', ref pstypename);
 
 			string PType = "普通推拉窗";
-			if (str12 == "平开窗")
+			if (pstypename == "平开窗")
 			{
 				PType = "普通推拉窗";
 			}
