@@ -7,7 +7,7 @@ namespace SymeVex
     public partial class WindowPropertyForm : Form
     {
         private WINDOW m_window = null;
-        private Scene m_scence = null;
+        private Scene m_scene = null;
         private int m_flag = 0;
 
 
@@ -25,7 +25,7 @@ namespace SymeVex
         public void setwindow(WINDOW window, Scene scene)
         {
             m_window = window;
-            m_scence = scene;
+            m_scene = scene;
         }
 
 
@@ -117,23 +117,23 @@ namespace SymeVex
             m_window.lineToWindow();
             m_window.getWall().DoorToPts();
 
-            // Despite the name, this measures from the wall end point, giving the right-hand clear
-            // distance once the window has moved.
-            float lengthleft = (float)CalTool.GetLineLength(m_window.getWall().getEndpoint(), m_window.insertPt) - m_window.Windowwidth / 2;
+            // The right-hand clear distance, measured from the wall end point once the window has
+            // moved.
+            float lengthright = (float)CalTool.GetLineLength(m_window.getWall().getEndpoint(), m_window.insertPt) - m_window.Windowwidth / 2;
 
-            if ((decimal)lengthleft < numericUpDownrightdim.Minimum)
+            if ((decimal)lengthright < numericUpDownrightdim.Minimum)
             {
-                numericUpDownrightdim.Minimum = (decimal)lengthleft;
+                numericUpDownrightdim.Minimum = (decimal)lengthright;
             }
-            if ((decimal)lengthleft > numericUpDownrightdim.Maximum)
+            if ((decimal)lengthright > numericUpDownrightdim.Maximum)
             {
-                numericUpDownrightdim.Maximum = (decimal)lengthleft;
+                numericUpDownrightdim.Maximum = (decimal)lengthright;
             }
 
             // Changing the right box here raises its own ValueChanged, which returns early because
             // the right radio button is not checked.
-            numericUpDownrightdim.Value = (decimal)lengthleft;
-            m_scence.draw();
+            numericUpDownrightdim.Value = (decimal)lengthright;
+            m_scene.draw();
         }
 
 
@@ -172,7 +172,7 @@ namespace SymeVex
             }
 
             numericUpDownleftdim.Value = (decimal)lengthleft;
-            m_scence.draw();
+            m_scene.draw();
         }
         private void radioButtonleftdim_Click(object sender, EventArgs e)
         {
